@@ -4,5 +4,5 @@ using UnityEngine;
 
 public class InterstitialAds : MonoBehaviour {
 	public void ShowInterstitial() => print("ad: " + gameObject.name + " interstitial asked for");
-	public void ShowInterstitialAd() => print("ad: " + gameObject.name + " interstitial asked for");
+	public void ShowInterstitialAd() => ShowInterstitial();
 }
