@@ -77,9 +77,9 @@ public class Mainmenu : MonoBehaviour {
 		
 		//Toggle Buttons
 		//Music
-		var temp = GUI.Toggle (new Rect (Screen.width-Screen.width/7.8f,Screen.height/3.5f, Screen.width/9, Screen.width/9), isMusicOn, "", btnMusic);
-		if(temp != isMusicOn){
-			if(temp == true){
+		var isMusicToggledOn = GUI.Toggle (new Rect (Screen.width-Screen.width/7.8f,Screen.height/3.5f, Screen.width/9, Screen.width/9), isMusicOn, "", btnMusic);
+		if(isMusicToggledOn != isMusicOn){
+			if(isMusicToggledOn == true){
 				GameObject.Find("__SettingsGame").SendMessage("SetMusicOn", 1);
 				GameObject.Find("__MusicGame").SendMessage("ToggleMusic", true);
 			}
@@ -88,18 +88,18 @@ public class Mainmenu : MonoBehaviour {
 				GameObject.Find("__MusicGame").SendMessage("ToggleMusic", false);
 			}
 			
-			isMusicOn = temp;
+			isMusicOn = isMusicToggledOn;
 		}
 		
 		//Sound
-		var temp1 = GUI.Toggle (new Rect (Screen.width-Screen.width/7.8f,Screen.height/10.2f, Screen.width/9, Screen.width/9), isSoundOn, "", btnSound);
-		if(temp1 != isSoundOn){
-			if(temp1 == true)
+		var isSoundToggledOn = GUI.Toggle (new Rect (Screen.width-Screen.width/7.8f,Screen.height/10.2f, Screen.width/9, Screen.width/9), isSoundOn, "", btnSound);
+		if(isSoundToggledOn != isSoundOn){
+			if(isSoundToggledOn == true)
 				GameObject.Find("__SettingsGame").SendMessage("SetSoundOn", 1);
 			else
 				GameObject.Find("__SettingsGame").SendMessage("SetSoundOn", 0);
 				
-			isSoundOn = temp1;
+			isSoundOn = isSoundToggledOn;
 		}
 		
 		//Information
