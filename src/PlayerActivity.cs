@@ -22,9 +22,9 @@ public class PlayerActivity : MonoBehaviour {
 		settingsGO = GameObject.Find("__SettingsGame").GetComponent<SettingsGame>();
 		
 		if(Screen.width < 900){
-			Vector3 tempV = forceBarControl.transform.localPosition;
-			tempV.y = -20;
-			forceBarControl.transform.localPosition = tempV;
+			Vector3 forceBarPosition = forceBarControl.transform.localPosition;
+			forceBarPosition.y = -20;
+			forceBarControl.transform.localPosition = forceBarPosition;
 		}
 		
 		yield return new WaitForSeconds(1);
@@ -41,12 +41,12 @@ public class PlayerActivity : MonoBehaviour {
 	public virtual void ThrowObject(){
 		GameObject instObject = Instantiate(objectToThrow, throwPoint.transform.position, throwPoint.transform.rotation) as GameObject;
 			
-		float calcAngle = settingsGO.GetForceValue();
+		float forceValue = settingsGO.GetForceValue();
 			
-		if(calcAngle > 6)
-			instObject.rigidbody.AddForce(throwPoint.transform.forward*(8500+calcAngle*2200));
+		if(forceValue > 6)
+			instObject.rigidbody.AddForce(throwPoint.transform.forward*(8500+forceValue*2200));
 		else
-			instObject.rigidbody.AddForce(throwPoint.transform.forward*(7300+calcAngle*1100));
+			instObject.rigidbody.AddForce(throwPoint.transform.forward*(7300+forceValue*1100));
 		
 		//EnableThrowButton
 		Invoke("EnableThrowButton", 0.8f);
@@ -62,17 +62,17 @@ public class PlayerActivity : MonoBehaviour {
 	}
 	
 	public virtual void CountBananas(){		
-		int tempBanana = 0;
+		int bananaCount = 0;
 		for(int i=availableBananas.Length-1; i >= 0; i--){
 			if(availableBananas[i].activeInHierarchy && availableBananas[i].renderer.enabled == true)
-				tempBanana++;
+				bananaCount++;
 		}
 		
 		//Adjustment for multiple Calls
-		if(tempBanana <= 0)
-			tempBanana = 0;
+		if(bananaCount <= 0)
+			bananaCount = 0;
 		
-		pBanana = tempBanana;
+		pBanana = bananaCount;
 		
 		if(pBanana <= 0)
 			ChangeScene("GameOver");
