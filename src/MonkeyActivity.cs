@@ -96,9 +96,9 @@ public class MonkeyActivity : MonoBehaviour {
 				if(iGeneratePoint > 9)
 					iGeneratePoint = Random.Range(0,5);
 				else{
-					var newRange = Random.Range(0,5);
-					if(newRange != iGeneratePoint)
-						iGeneratePoint = newRange;
+					var newGeneratePoint = Random.Range(0,5);
+					if(newGeneratePoint != iGeneratePoint)
+						iGeneratePoint = newGeneratePoint;
 					else
 						iGeneratePoint = Random.Range(0,5);
 				}
